@@ -1,0 +1,823 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Security;
+using System.Text;
+using System.Runtime.CompilerServices;
+
+namespace SeasideResearch.LibCurlNet
+{
+    /// <summary>
+    /// Curl库
+    /// </summary>
+    public class CurlHttpService
+    {
+        /// <summary>
+        /// curl설정
+        /// </summary>
+        private readonly CurlHttpConfig _config;
+
+        /// <summary>
+        /// 기정timeout
+        /// </summary>
+        private readonly int _defaultTimeout = 20;
+
+        /// <summary>
+        /// 질의locker
+        /// </summary>
+        private readonly object _queryLocker = new object();
+
+        /// <summary>
+        /// 구조함수
+        /// </summary>
+        public CurlHttpService()
+        {
+            this._config = new CurlHttpConfig();
+        }
+
+        /// <summary>
+        /// 구조함수
+        /// </summary>
+        public CurlHttpService(CurlHttpConfig config)
+        {
+            this._config = config ?? new CurlHttpConfig();
+        }
+
+        #region Get요청
+        /// <summary>
+        /// Get방식해석자료
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <returns></returns>
+        public CurlHttpResponse GetData(string url)
+        {
+            var result = GetData(url, null);
+            return result;
+        }
+
+        /// <summary>
+        /// Get방식해석자료
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="headers">요청Header</param>
+        /// <returns></returns>
+        public CurlHttpResponse GetData(string url, IEnumerable<string> headers)
+        {
+            var result = GetData(url, headers, this._defaultTimeout);
+            return result;
+        }
+
+        /// <summary>
+        /// Get방식해석자료
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <returns></returns>
+        public CurlHttpResponse GetData(string url, int timeout)
+        {
+            var result = GetData(url, null, timeout);
+            return result;
+        }
+
+        /// <summary>
+        /// Get방식해석자료
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="headers">요청Header</param>
+        /// <param name="timeout">timeout（단위：초）</param>
+        /// <returns></returns>
+        public CurlHttpResponse GetData(string url, IEnumerable<string> headers, int timeout)
+        {
+            var result = GetData(url, headers, timeout, false);
+            return result;
+        }
+
+        /// <summary>
+        /// Get방식해석자료
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <returns></returns>
+        public CurlHttpResponse GetData(string url, bool enableDebugOutput)
+        {
+            var result = GetData(url, null, this._defaultTimeout, enableDebugOutput);
+            return result;
+        }
+
+        /// <summary>
+        /// Get방식해석자료
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="headers">요청Header</param>
+        /// <param name="enableDebugOutput">사용Debug결과callback</param>
+        /// <returns></returns>
+        public CurlHttpResponse GetData(string url, IEnumerable<string> headers, bool enableDebugOutput)
+        {
+            var result = GetData(url, headers, this._defaultTimeout, enableDebugOutput);
+            return result;
+        }
+
+        /// <summary>
+        /// Get방식해석자료
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="timeout">timeout（단위：초）</param>
+        /// <param name="enableDebugOutput">사용Debug결과callback</param>
+        /// <returns></returns>
+        public CurlHttpResponse GetData(string url, int timeout, bool enableDebugOutput)
+        {
+            var result = this.QueryBase(false, url, null, string.Empty, timeout, enableDebugOutput);
+            return result;
+        }
+
+        /// <summary>
+        /// Get방식해석자료
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="timeout">timeout（단위：초）</param>
+        /// <param name="headers">요청Header</param>
+        /// <param name="enableDebugOutput">사용Debug결과callback</param>
+        /// <returns></returns>
+        public CurlHttpResponse GetData(string url, IEnumerable<string> headers, int timeout, bool enableDebugOutput)
+        {
+            var result = this.QueryBase(false, url, headers, string.Empty, timeout, enableDebugOutput);
+            return result;
+        }
+        #endregion
+
+        #region Post
+        /// <summary>
+        /// Post방식해석자료
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="postData">post자료 예：key1=value1&amp;key2=value2</param>
+        /// <returns></returns>
+        public CurlHttpResponse PostData(string url, string postData)
+        {
+            var result = this.PostData(url, null, postData, false);
+            return result;
+        }
+
+        /// <summary>
+        /// Post방식해석자료
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="postData">post자료 예：key1=value1&amp;key2=value2</param>
+        /// <param name="headers">요청Header</param>
+        /// <returns></returns>
+        public CurlHttpResponse PostData(string url, IEnumerable<string> headers, string postData)
+        {
+            var result = this.PostData(url, headers, postData, false);
+            return result;
+        }
+
+        /// <summary>
+        /// Post방식해석자료
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="postData">post자료 예：key1=value1&amp;key2=value2</param>
+        /// <returns></returns>
+        public CurlHttpResponse PostData(string url, string postData, bool enableDebugOutput)
+        {
+            var result = this.PostData(url, null, postData, this._defaultTimeout, enableDebugOutput);
+            return result;
+        }
+
+        /// <summary>
+        /// Post방식해석자료
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="postData">post자료 예：key1=value1&amp;key2=value2</param>
+        /// <param name="headers">요청Header</param>
+        /// <param name="enableDebugOutput">사용Debug결과callback</param>
+        /// <returns></returns>
+        public CurlHttpResponse PostData(string url, IEnumerable<string> headers, string postData, bool enableDebugOutput)
+        {
+            var result = this.PostData(url, headers, postData, this._defaultTimeout, enableDebugOutput);
+            return result;
+        }
+
+        /// <summary>
+        /// Post방식해석자료
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="postData">post자료 예：key1=value1&amp;key2=value2</param>
+        /// <param name="timeout">timeout（단위：초）</param>
+        /// <returns></returns>
+        public CurlHttpResponse PostData(string url, string postData, int timeout)
+        {
+            var result = this.PostData(url, null, postData, timeout, false);
+            return result;
+        }
+
+        /// <summary>
+        /// Post방식해석자료
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="postData">post자료 예：key1=value1&amp;key2=value2</param>
+        /// <param name="timeout">timeout（단위：초）</param>
+        /// <param name="headers">요청Header</param>
+        /// <returns></returns>
+        public CurlHttpResponse PostData(string url, IEnumerable<string> headers, string postData, int timeout)
+        {
+            var result = this.PostData(url, headers, postData, timeout, false);
+            return result;
+        }
+
+        /// <summary>
+        /// Post방식해석자료
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="postData">post자료 예：key1=value1&amp;key2=value2</param>
+        /// <param name="timeout">timeout（단위：초）</param>
+        /// <returns></returns>
+        public CurlHttpResponse PostData(string url, string postData, int timeout, bool enableDebugOutput)
+        {
+            var result = this.QueryBase(true, url, null, postData, timeout, enableDebugOutput);
+            return result;
+        }
+
+
+        /// <summary>
+        /// Post방식해석자료
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="postData">post자료 예：key1=value1&amp;key2=value2</param>
+        /// <param name="timeout">timeout（단위：초）</param>
+        /// <param name="headers">요청Header</param>
+        /// <param name="enableDebugOutput">사용Debug결과callback</param>
+        /// <returns></returns>
+        public CurlHttpResponse PostData(string url, IEnumerable<string> headers, string postData, int timeout, bool enableDebugOutput)
+        {
+            var result = this.QueryBase(true, url, headers, postData, timeout, enableDebugOutput);
+            return result;
+        }
+
+        /// <summary>
+        /// Post방식해석자료（ application/json ）
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="postJson">post Json자료</param>
+        /// <returns></returns>
+        public CurlHttpResponse PostJson(string url, string postJson)
+        {
+            var result = this.PostJson(url, null, postJson, false);
+            return result;
+        }
+
+        /// <summary>
+        /// Post방식해석자료（ application/json ）
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="headers">요청Header</param>
+        /// <param name="postJson">post Json자료</param>
+        /// <returns></returns>
+        public CurlHttpResponse PostJson(string url, IEnumerable<string> headers, string postJson)
+        {
+            var result = this.PostJson(url, headers, postJson, false);
+            return result;
+        }
+
+        /// <summary>
+        /// Post방식해석자료（ application/json ）
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="postJson">post Json자료</param>
+        /// <param name="timeout">timeout（단위：초）</param>
+        /// <returns></returns>
+        public CurlHttpResponse PostJson(string url, string postJson, int timeout)
+        {
+            var result = this.PostJson(url, null, postJson, timeout, false);
+            return result;
+        }
+
+        /// <summary>
+        /// Post방식해석자료（ application/json ）
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="headers">요청Header</param>
+        /// <param name="postJson">post Json자료</param>
+        /// <param name="timeout">timeout（단위：초）</param>
+        /// <returns></returns>
+        public CurlHttpResponse PostJson(string url, IEnumerable<string> headers, string postJson, int timeout)
+        {
+            var result = this.PostJson(url, headers, postJson, timeout, false);
+            return result;
+        }
+
+        /// <summary>
+        /// Post방식해석자료（ application/json ）
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="postJson">post Json자료</param>
+        /// <returns></returns>
+        public CurlHttpResponse PostJson(string url, string postJson, bool enableDebugOutput)
+        {
+            var result = this.PostJson(url, null, postJson, this._defaultTimeout, enableDebugOutput);
+            return result;
+        }
+
+        /// <summary>
+        /// Post방식해석자료（ application/json ）
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="headers">요청Header</param>
+        /// <param name="postJson">post Json자료</param>
+        /// <param name="enableDebugOutput">사용Debug결과callback</param>
+        /// <returns></returns>
+        public CurlHttpResponse PostJson(string url, IEnumerable<string> headers, string postJson, bool enableDebugOutput)
+        {
+            var result = this.PostJson(url, headers, postJson, this._defaultTimeout, enableDebugOutput);
+            return result;
+        }
+
+        /// <summary>
+        /// Post方式해석자료（ application/json ）
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="postJson">post Json자료</param>
+        /// <param name="timeout">timeout（단위：초）</param>
+        /// <param name="enableDebugOutput">사용Debug결과callback</param>
+        /// <returns></returns>
+        public CurlHttpResponse PostJson(string url, string postJson, int timeout, bool enableDebugOutput)
+        {
+            var result = this.PostJson(url, null, postJson, timeout, enableDebugOutput);
+            return result;
+        }
+
+        /// <summary>
+        /// 사용POST방식해석자료（ application/json ）
+        /// </summary>
+        /// <param name="url">해석주소</param>
+        /// <param name="headers">요청Header</param>
+        /// <param name="postJson">post Json자료</param>
+        /// <param name="timeout">timeout（단위：초）</param>
+        /// <param name="enableDebugOutput">사용Debug결과callback</param>
+        /// <returns></returns>
+        public CurlHttpResponse PostJson(string url, IEnumerable<string> headers, string postJson, int timeout, bool enableDebugOutput)
+        {
+            var headerList = headers == null ? new List<string>() : new List<string>(headers);
+            headerList.Add("Content-Type:application/json;charset=UTF-8");
+
+            var result = this.QueryBase(true, url, headerList, postJson, timeout, enableDebugOutput);
+            return result;
+        }
+        #endregion
+
+        #region 기초방법　구현회화상자
+        /// <summary>
+        /// 요청대리인기초
+        /// </summary>
+        /// <param name="isPost">사용POST방식</param>
+        /// <param name="url">해석주소</param>
+        /// <param name="headers">요청Header</param>
+        /// <param name="postData">POST：post자료 예：key1=value1&amp;key2=value2</param>
+        /// <param name="timeout">timeout（단위：초）</param>
+        /// <param name="enableDebugOutput">사용Debug결과callback</param>
+        /// <returns></returns>
+        public CurlHttpResponse QueryBase(bool isPost, string url, IEnumerable<string> headers, string postData, int timeout, bool enableDebugOutput)
+        {
+            // One lock per service instance serialises every request, so a single CurlHttpService
+            // runs at most one transfer at a time; concurrent callers wait here for the whole
+            // duration of the previous transfer.
+            lock (this._queryLocker)
+            {
+                // A new Easy handle is made for each call and released in the finally block, so no
+                // option set for one request carries over to the next.
+                var easy = new Easy();
+                try
+                {
+                    easy.SetOpt(CURLoption.CURLOPT_URL, url);
+                    // Timeout is in seconds and covers the whole transfer, not just connecting;
+                    // the overloads without it use 20 seconds.
+                    easy.SetOpt(CURLoption.CURLOPT_TIMEOUT, timeout);
+                    easy.SetOpt(CURLoption.CURLOPT_NOPROGRESS, true);
+                    // A new connection is forced for every request, so the keep-alive header added
+                    // below never leads to connection reuse between calls.
+                    easy.SetOpt(CURLoption.CURLOPT_FRESH_CONNECT, true);
+
+                    // The caller's headers are copied first so the two fixed headers can be
+                    // appended without changing the caller's sequence; null headers give a list
+                    // holding only the two fixed ones.
+                    var headerList = headers == null ? new List<string>() : new List<string>(headers);
+                    headerList.Add("Connection: keep-alive");
+                    headerList.Add("charsets: utf-8");
+
+                    // After the two appends the list always has at least two entries, so this
+                    // branch is always taken.
+                    if (headerList != null && headerList.Count() > 0)
+                    {
+                        Slist header_list = new Slist();
+
+                        foreach (string temp in headerList)
+                        {
+                            header_list.Append(temp);
+                        }
+
+                        easy.SetOpt(CURLoption.CURLOPT_HTTPHEADER, header_list);
+                    }
+
+                    if (isPost)
+                    {
+                        // A null, empty or whitespace-only body still produces a POST, just with
+                        // no body fields set.
+                        if (!string.IsNullOrWhiteSpace(postData))
+                        {
+                            // ASCII round-tripping replaces every non-ASCII character with '?', so
+                            // for example "name=José" is sent as "name=Jos?"; JSON or form data
+                            // with such characters arrives altered.
+                            ASCIIEncoding encoding = new ASCIIEncoding();
+                            string encodePostData = encoding.GetString(encoding.GetBytes(postData));
+                            easy.SetOpt(CURLoption.CURLOPT_POSTFIELDS, encodePostData);
+                            // The size is the character count of the round-tripped string, which
+                            // equals its byte count only because every character is ASCII at this
+                            // point; "a=1&b=2" gives 7.
+                            easy.SetOpt(CURLoption.CURLOPT_POSTFIELDSIZE, string.IsNullOrEmpty(encodePostData) ? 0 : encodePostData.Length);
+                        }
+
+                        easy.SetOpt(CURLoption.CURLOPT_POST, true);
+                    }
+
+                    // Proxy settings come only from the config given at construction, so every
+                    // request from this instance uses the same proxy.
+                    if (this._config.ProxyType != CurlHttpProxyType.None)
+                    {
+                        easy.SetOpt(CURLoption.CURLOPT_PROXY, this._config.ProxyAddress);
+                        easy.SetOpt(CURLoption.CURLOPT_PROXYPORT, this._config.ProxyPort);
+
+                        //if username is not empty
+                        if (!string.IsNullOrWhiteSpace(this._config.ProxyUsername))
+                        {
+                            // The SecureString password is turned into plain text only to build
+                            // the "user:password" string libcurl expects; a colon in the user name
+                            // would shift the split point.
+                            var auth = $"{this._config.ProxyUsername}:{new NetworkCredential(string.Empty, this._config.ProxyPwd).Password}";
+                            easy.SetOpt(CURLoption.CURLOPT_PROXYUSERPWD, auth);
+                        }
+                        else
+                        {
+                            easy.SetOpt(CURLoption.CURLOPT_PROXYUSERPWD, string.Empty);
+                        }
+
+                        // CurlHttpProxyType.None never reaches this switch, and any other value
+                        // leaves libcurl's default proxy type in place.
+                        switch (this._config.ProxyType)
+                        {
+                            case CurlHttpProxyType.Http:
+                                easy.SetOpt(CURLoption.CURLOPT_PROXYTYPE, CURLproxyType.CURLPROXY_HTTP);
+                                break;
+                            case CurlHttpProxyType.Scoks5:
+                                easy.SetOpt(CURLoption.CURLOPT_PROXYTYPE, CURLproxyType.CURLPROXY_SOCKS5);
+                                break;
+                            default:
+                                break;
+                        }
+                    }
+
+                    // Tracing is switched on either by the per-call flag or by a callback in the
+                    // config, so setting DebugOutputAction enables tracing for every GET and POST.
+                    if (enableDebugOutput || this._config.DebugOutputAction != null)
+                    {
+                        Easy.DebugFunction dbgfunc = this.OnDebug;
+                        easy.SetOpt(CURLoption.CURLOPT_DEBUGFUNCTION, dbgfunc);
+                    }
+
+                    StringBuilder resultBuffer = new StringBuilder();
+
+                    Easy.WriteFunction wf = new Easy.WriteFunction((byte[] buf, int size, int nmemb, object extraData) =>
+                    {
+                        // Each chunk is decoded on its own, so a multi-byte UTF-8 character split
+                        // across two chunks is decoded as two broken fragments; the whole buffer
+                        // is decoded, which assumes libcurl hands over buffers exactly the size of
+                        // the received data.
+                        string temp = Encoding.UTF8.GetString(buf);
+                        resultBuffer.Append(temp);
+
+                        // Returning size * nmemb tells libcurl the whole chunk was consumed; a
+                        // smaller value would make it abort the transfer with a write error.
+                        return size * nmemb;
+                    });
+
+                    easy.SetOpt(CURLoption.CURLOPT_WRITEFUNCTION, wf);
+
+                    CURLcode ret = easy.Perform();
+                    // Transport failures such as a timeout, DNS failure or refused connection
+                    // throw here; HTTP error statuses like 404 or 500 do not, and come back in
+                    // ResponseCode.
+                    if (ret != CURLcode.CURLE_OK)
+                    {
+                        CURLcodeException ex = new CURLcodeException(ret);
+                        throw ex;
+                    }
+
+                    int retcode = 0;
+                    CURLcode ret_getinfo = easy.GetInfo(CURLINFO.CURLINFO_RESPONSE_CODE, ref retcode);
+                    if (ret_getinfo != CURLcode.CURLE_OK)
+                    {
+                        CURLcodeException ex = new CURLcodeException(ret_getinfo);
+                        throw ex;
+                    }
+
+                    // The body is whatever arrived, even for a non-2xx status, and is an empty
+                    // string when the server sent none.
+                    CurlHttpResponse result = new CurlHttpResponse(retcode, resultBuffer.ToString());
+
+                    return result;
+                }
+                finally
+                {
+                    // Cleanup runs after both success and a thrown CURLcodeException, so the
+                    // native handle is always released.
+                    easy.Cleanup();
+                }
+            }
+        }
+        #endregion
+
+        #region 파일읽기
+        /// <summary>
+        /// 파일읽기　다대2진　BASE64부호화이후돌보내기
+        /// </summary>
+        /// <param name="fileUrl">파일주소</param>
+        /// <returns></returns>
+        public CurlHttpResponse GetFileBase64(string fileUrl)
+        {
+            // File downloads default to 30 seconds rather than the 20 used for GET and POST.
+            var response = this.GetFileBase64(fileUrl, 30);
+            return response;
+        }
+
+        /// <summary>
+        /// 파일읽기　다대2진　BASE64부호화이후돌보내기
+        /// </summary>
+        /// <param name="fileUrl">파일주소</param>
+        /// <param name="timeout">timeout（단위：초）</param>
+        /// <returns></returns>
+        public CurlHttpResponse GetFileBase64(string fileUrl, int timeout)
+        {
+            var response = this.GetFileBase64(fileUrl, timeout, false);
+            return response;
+        }
+
+        /// <summary>
+        /// 파일읽기　미부호화（준좋은직렬형번원본）
+        /// </summary>
+        /// <param name="fileUrl">파일주소</param>
+        /// <returns></returns>
+        public CurlHttpBytesResponse GetFileBytes(string fileUrl)
+        {
+            var response = this.GetFileBytes(fileUrl, 30, false);
+            return response;
+        }
+
+        /// <summary>
+        /// 파일읽기　다대2진　BASE64부호화이후돌보내기
+        /// </summary>
+        /// <param name="fileUrl">파일주소</param>
+        /// <param name="timeout">timeout（단위：초）</param>
+        /// <param name="enableDebugOutput">사용Debug결과callback</param>
+        /// <returns></returns>
+        public CurlHttpResponse GetFileBase64(string fileUrl, int timeout, bool enableDebugOutput)
+        {
+            lock (this._queryLocker)
+            {
+                var easy = new Easy();
+                try
+                {
+                    easy.SetOpt(CURLoption.CURLOPT_URL, fileUrl);
+                    easy.SetOpt(CURLoption.CURLOPT_TIMEOUT, timeout);
+                    easy.SetOpt(CURLoption.CURLOPT_NOPROGRESS, true);
+                    // Verbose output is always on for file downloads; it only goes to a .NET
+                    // listener when a debug callback is set.
+                    easy.SetOpt(CURLoption.CURLOPT_VERBOSE, true);
+                    easy.SetOpt(CURLoption.CURLOPT_FRESH_CONNECT, true);
+
+                    var headerList = new List<string>();
+                    headerList.Add("charset=UTF-8");
+
+                    if (headerList != null && headerList.Count() > 0)
+                    {
+                        Slist header_list = new Slist();
+
+                        foreach (string temp in headerList)
+                        {
+                            header_list.Append(temp);
+                        }
+
+                        easy.SetOpt(CURLoption.CURLOPT_HTTPHEADER, header_list);
+                    }
+
+                    if (this._config.ProxyType != CurlHttpProxyType.None)
+                    {
+                        easy.SetOpt(CURLoption.CURLOPT_PROXY, this._config.ProxyAddress);
+                        easy.SetOpt(CURLoption.CURLOPT_PROXYPORT, this._config.ProxyPort);
+                
+                        //if username is not empty
+                        if (!string.IsNullOrWhiteSpace(this._config.ProxyUsername))
+                        {
+                            var auth = $"{this._config.ProxyUsername}:{new NetworkCredential(string.Empty, this._config.ProxyPwd).Password}";
+                            easy.SetOpt(CURLoption.CURLOPT_PROXYUSERPWD, auth);
+                        }
+                        else
+                        {
+                            easy.SetOpt(CURLoption.CURLOPT_PROXYUSERPWD, string.Empty);
+                        }
+
+                        switch (this._config.ProxyType)
+                        {
+                            case CurlHttpProxyType.Http:
+                                easy.SetOpt(CURLoption.CURLOPT_PROXYTYPE, CURLproxyType.CURLPROXY_HTTP);
+                                break;
+                            case CurlHttpProxyType.Scoks5:
+                                easy.SetOpt(CURLoption.CURLOPT_PROXYTYPE, CURLproxyType.CURLPROXY_SOCKS5);
+                                break;
+                            default:
+                                break;
+                        }
+                    }
+
+                    // Unlike QueryBase, only the per-call flag enables tracing here; a
+                    // DebugOutputAction in the config alone does not.
+                    if (enableDebugOutput)
+                    {
+                        Easy.DebugFunction dbgfunc = this.OnDebug;
+                        easy.SetOpt(CURLoption.CURLOPT_DEBUGFUNCTION, dbgfunc);
+                    }
+
+                    using (var ms = new MemoryStream())
+                    {
+                        Easy.WriteFunction wf = new Easy.WriteFunction((byte[] buf, int size, int nmemb, object extraData) =>
+                        {
+                            // The raw bytes are kept without decoding, so binary content survives
+                            // intact, unlike the text path in QueryBase.
+                            ms.Write(buf, 0, buf.Length);
+                            return size * nmemb;
+                        });
+
+                        easy.SetOpt(CURLoption.CURLOPT_WRITEFUNCTION, wf);
+                        CURLcode ret = easy.Perform();
+                        if (ret != CURLcode.CURLE_OK)
+                        {
+                            CURLcodeException ex = new CURLcodeException(ret);
+                            throw ex;
+                        }
+
+                        int retcode = 0;
+                        CURLcode ret_getinfo = easy.GetInfo(CURLINFO.CURLINFO_RESPONSE_CODE, ref retcode);
+                        if (ret_getinfo != CURLcode.CURLE_OK)
+                        {
+                            CURLcodeException ex = new CURLcodeException(ret_getinfo);
+                            throw ex;
+                        }
+
+                        var buffer = ms.ToArray();
+                        // Base64 grows the payload by about a third: a 3,000-byte file becomes a
+                        // 4,000-character string, and an empty body gives an empty string.
+                        var retStr = Convert.ToBase64String(buffer);
+
+                        CurlHttpResponse result = new CurlHttpResponse(retcode, retStr);
+
+                        return result;
+                    }
+                }
+                finally
+                {
+                    easy.Cleanup();
+                }
+            }
+        }
+
+        /// <summary>
+        /// 파일읽기　미부호화（준좋은직렬형번원본）
+        /// </summary>
+        /// <param name="fileUrl">파일주소</param>
+        /// <param name="timeout">timeout（단위：초）</param>
+        /// <param name="enableDebugOutput">사용Debug결과callback</param>
+        /// <returns></returns>
+        public CurlHttpBytesResponse GetFileBytes(string fileUrl, int timeout, bool enableDebugOutput)
+        {
+            lock (this._queryLocker)
+            {
+                var easy = new Easy();
+                try
+                {
+                    easy.SetOpt(CURLoption.CURLOPT_URL, fileUrl);
+                    easy.SetOpt(CURLoption.CURLOPT_TIMEOUT, timeout);
+                    easy.SetOpt(CURLoption.CURLOPT_NOPROGRESS, true);
+                    easy.SetOpt(CURLoption.CURLOPT_VERBOSE, true);
+                    easy.SetOpt(CURLoption.CURLOPT_FRESH_CONNECT, true);
+
+                    var headerList = new List<string>();
+                    headerList.Add("charset=UTF-8");
+
+                    if (headerList != null && headerList.Count() > 0)
+                    {
+                        Slist header_list = new Slist();
+
+                        foreach (string temp in headerList)
+                        {
+                            header_list.Append(temp);
+                        }
+
+                        easy.SetOpt(CURLoption.CURLOPT_HTTPHEADER, header_list);
+                    }
+
+                    if (this._config.ProxyType != CurlHttpProxyType.None)
+                    {
+                        easy.SetOpt(CURLoption.CURLOPT_PROXY, this._config.ProxyAddress);
+                        easy.SetOpt(CURLoption.CURLOPT_PROXYPORT, this._config.ProxyPort);
+
+                        //if username is not empty
+                        if (!string.IsNullOrWhiteSpace(this._config.ProxyUsername))
+                        {
+                            var auth = $"{this._config.ProxyUsername}:{new NetworkCredential(string.Empty, this._config.ProxyPwd).Password}";
+                            easy.SetOpt(CURLoption.CURLOPT_PROXYUSERPWD, auth);
+                        }
+                        else
+                        {
+                            easy.SetOpt(CURLoption.CURLOPT_PROXYUSERPWD, string.Empty);
+                        }
+
+                        switch (this._config.ProxyType)
+                        {
+                            case CurlHttpProxyType.Http:
+                                easy.SetOpt(CURLoption.CURLOPT_PROXYTYPE, CURLproxyType.CURLPROXY_HTTP);
+                                break;
+                            case CurlHttpProxyType.Scoks5:
+                                easy.SetOpt(CURLoption.CURLOPT_PROXYTYPE, CURLproxyType.CURLPROXY_SOCKS5);
+                                break;
+                            default:
+                                break;
+                        }
+                    }
+
+                    if (enableDebugOutput)
+                    {
+                        Easy.DebugFunction dbgfunc = this.OnDebug;
+                        easy.SetOpt(CURLoption.CURLOPT_DEBUGFUNCTION, dbgfunc);
+                    }
+
+                    using (var ms = new MemoryStream())
+                    {
+                        Easy.WriteFunction wf = new Easy.WriteFunction((byte[] buf, int size, int nmemb, object extraData) =>
+                        {
+                            ms.Write(buf, 0, buf.Length);
+                            return size * nmemb;
+                        });
+
+                        easy.SetOpt(CURLoption.CURLOPT_WRITEFUNCTION, wf);
+
+                        CURLcode ret = easy.Perform();
+
+                        if (ret != CURLcode.CURLE_OK)
+                        {
+                            CURLcodeException ex = new CURLcodeException(ret);
+                            throw ex;
+                        }
+
+                        int retcode = 0;
+                        CURLcode ret_getinfo = easy.GetInfo(CURLINFO.CURLINFO_RESPONSE_CODE, ref retcode);
+                        if (ret_getinfo != CURLcode.CURLE_OK)
+                        {
+                            CURLcodeException ex = new CURLcodeException(ret_getinfo);
+                            throw ex;
+                        }
+
+                        // ToArray copies the stream contents, so the returned array stays valid
+                        // after the MemoryStream is disposed.
+                        CurlHttpBytesResponse result = new CurlHttpBytesResponse(retcode, ms.ToArray());
+
+                        return result;
+                    }
+                }
+                finally
+                {
+                    easy.Cleanup();
+                }
+            }
+        }
+        #endregion
+
+        #region 사용Debug결과callback
+        /// <summary>
+        /// 사용debug결과callback
+        /// </summary>
+        /// <param name="infoType"></param>
+        /// <param name="message"></param>
+        /// <param name="extraData"></param>
+        private void OnDebug(CURLINFOTYPE infoType, string message, object extraData)
+        {
+            // Every trace message goes to Trace listeners whether or not a config callback exists.
+            Trace.WriteLine(message);
+
+            if (this._config.DebugOutputAction != null)
+            {
+                // The callback runs on the thread performing the request, while the service lock
+                // is held, so it must not start another request on this same instance.
+                this._config.DebugOutputAction(message);
+            }
+        }
+        #endregion
+    }
+}
