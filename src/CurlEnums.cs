@@ -59,6 +59,21 @@ namespace SeasideResearch.LibCurlNet
     }
 
     /// <summary>
+    /// Values of CURLOPT_HTTP_VERSION.
+    /// </summary>
+    public enum CURLhttpVersion
+    {
+        CURL_HTTP_VERSION_NONE = 0,
+        CURL_HTTP_VERSION_1_0 = 1,
+        CURL_HTTP_VERSION_1_1 = 2,
+        CURL_HTTP_VERSION_2_0 = 3,
+        CURL_HTTP_VERSION_2TLS = 4,
+        CURL_HTTP_VERSION_2_PRIOR_KNOWLEDGE = 5,
+        CURL_HTTP_VERSION_3 = 30,
+        CURL_HTTP_VERSION_3ONLY = 31,
+    }
+
+    /// <summary>
     /// Values of CURLOPT_TIMECONDITION.
     /// </summary>
     public enum CURLtimeCond

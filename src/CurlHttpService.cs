@@ -420,20 +420,19 @@ namespace SeasideResearch.LibCurlNet
 
                     if (isPost)
                     {
-                        // A null, empty or whitespace-only body still produces a POST, just with
-                        // no body fields set.
+                        // A null, empty or whitespace-only body still produces a POST, with an
+                        // empty body: the size 0 keeps libcurl from reading the body from
+                        // standard input.
+                        easy.SetOpt(CURLoption.CURLOPT_POSTFIELDSIZE, 0);
                         if (!string.IsNullOrWhiteSpace(postData))
                         {
-                            // ASCII round-tripping replaces every non-ASCII character with '?', so
-                            // for example "name=José" is sent as "name=Jos?"; JSON or form data
-                            // with such characters arrives altered.
-                            ASCIIEncoding encoding = new ASCIIEncoding();
+                            // The body is sent as UTF-8, so for example "name=José" arrives as
+                            // the 10 bytes of "name=José".
+                            UTF8Encoding encoding = new UTF8Encoding();
                             string encodePostData = encoding.GetString(encoding.GetBytes(postData));
                             easy.SetOpt(CURLoption.CURLOPT_POSTFIELDS, encodePostData);
-                            // The size is the character count of the round-tripped string, which
-                            // equals its byte count only because every character is ASCII at this
-                            // point; "a=1&b=2" gives 7.
-                            easy.SetOpt(CURLoption.CURLOPT_POSTFIELDSIZE, string.IsNullOrEmpty(encodePostData) ? 0 : encodePostData.Length);
+                            // The size is the UTF-8 byte count of the body; "a=1&b=2" gives 7.
+                            easy.SetOpt(CURLoption.CURLOPT_POSTFIELDSIZE, string.IsNullOrEmpty(encodePostData) ? 0 : encoding.GetByteCount(encodePostData));
                         }
 
                         easy.SetOpt(CURLoption.CURLOPT_POST, true);
@@ -481,18 +480,18 @@ namespace SeasideResearch.LibCurlNet
                     {
                         Easy.DebugFunction dbgfunc = this.OnDebug;
                         easy.SetOpt(CURLoption.CURLOPT_DEBUGFUNCTION, dbgfunc);
+                        easy.SetOpt(CURLoption.CURLOPT_VERBOSE, true);
                     }
 
-                    StringBuilder resultBuffer = new StringBuilder();
+                    MemoryStream resultBuffer = new MemoryStream();
 
                     Easy.WriteFunction wf = new Easy.WriteFunction((byte[] buf, int size, int nmemb, object extraData) =>
                     {
-                        // Each chunk is decoded on its own, so a multi-byte UTF-8 character split
-                        // across two chunks is decoded as two broken fragments; the whole buffer
-                        // is decoded, which assumes libcurl hands over buffers exactly the size of
-                        // the received data.
-                        string temp = Encoding.UTF8.GetString(buf);
-                        resultBuffer.Append(temp);
+                        // The chunks are kept as bytes and decoded together after the transfer,
+                        // so a multi-byte UTF-8 character split across two chunks stays whole; the
+                        // whole buffer is kept, which assumes libcurl hands over buffers exactly
+                        // the size of the received data.
+                        resultBuffer.Write(buf, 0, buf.Length);
 
                         // Returning size * nmemb tells libcurl the whole chunk was consumed; a
                         // smaller value would make it abort the transfer with a write error.
@@ -521,7 +520,7 @@ namespace SeasideResearch.LibCurlNet
 
                     // The body is whatever arrived, even for a non-2xx status, and is an empty
                     // string when the server sent none.
-                    CurlHttpResponse result = new CurlHttpResponse(retcode, resultBuffer.ToString());
+                    CurlHttpResponse result = new CurlHttpResponse(retcode, Encoding.UTF8.GetString(resultBuffer.ToArray()));
 
                     return result;
                 }

@@ -135,9 +135,7 @@ namespace SeasideResearch.LibCurlNet
 			OptionTypes.Add(CURLoption.CURLOPT_TIMECONDITION , typeof(CURLtimeCond));
 			OptionTypes.Add(CURLoption.CURLOPT_FTPSSLAUTH , typeof(CURLftpAuth));
 			OptionTypes.Add(CURLoption.CURLOPT_FTP_SSL , typeof(CURLftpSSL));
-			// Text for this option is parsed as a CURLhttpAuth name, because that is the type
-			// registered for it.
-			OptionTypes.Add(CURLoption.CURLOPT_HTTP_VERSION , typeof(CURLhttpAuth));
+			OptionTypes.Add(CURLoption.CURLOPT_HTTP_VERSION , typeof(CURLhttpVersion));
 			OptionTypes.Add(CURLoption.CURLOPT_IPRESOLVE , typeof(CURLipResolve));
 			OptionTypes.Add(CURLoption.CURLOPT_NETRC , typeof(CURLnetrcOption));
 			OptionTypes.Add(CURLoption.CURLOPT_SSLVERSION , typeof(CURLsslVersion));

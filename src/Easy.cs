@@ -67,8 +67,8 @@ namespace SeasideResearch.LibCurlNet
 
         /// <summary>
         /// Sets an option: a string, a bool, an int, uint or long, an enum, a Slist, a
-        /// WriteFunction or a DebugFunction. Setting a DebugFunction also turns CURLOPT_VERBOSE on,
-        /// since libcurl calls a debug function only in verbose mode.
+        /// WriteFunction or a DebugFunction. libcurl calls a debug function only when
+        /// CURLOPT_VERBOSE is on.
         /// </summary>
         public CURLcode SetOpt(CURLoption option, object value)
         {
@@ -99,8 +99,7 @@ namespace SeasideResearch.LibCurlNet
                         debug(infoType, Marshal.PtrToStringUTF8(data, (int)size), null);
                         return 0;
                     };
-                    CURLcode ret = this.SetCallback(option, nativeDebug);
-                    return ret != CURLcode.CURLE_OK ? ret : curl_easy_setopt(this._handle, CURLoption.CURLOPT_VERBOSE, 1L);
+                    return this.SetCallback(option, nativeDebug);
                 default:
                     return CURLcode.CURLE_BAD_FUNCTION_ARGUMENT;
             }

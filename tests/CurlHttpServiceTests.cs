@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -30,17 +31,40 @@ namespace SeasideResearch.LibCurlNet.Tests
         }
 
         [Fact]
-        public async Task PostData_SendsBodyAndLength()
+        public void GetData_DecodesCharacterSplitAcrossChunks()
+        {
+            byte[] body = Encoding.UTF8.GetBytes("é");
+            var server = new LoopbackServer<string>(stream =>
+            {
+                string request = Http.ReadRequest(stream);
+                byte[] response = Http.Response(200, body);
+                stream.Write(response, 0, response.Length - 1);
+                stream.Flush();
+                Thread.Sleep(200);
+                stream.Write(response, response.Length - 1, 1);
+                return request;
+            });
+
+            CurlHttpResponse response = new CurlHttpService().GetData($"http://127.0.0.1:{server.Port}/");
+
+            Assert.Equal("é", response.Result);
+        }
+
+        [Theory]
+        [InlineData("a=1&b=2", 7)]
+        [InlineData("name=José", 10)]
+        [InlineData("", 0)]
+        public async Task PostData_SendsBodyAndLength(string body, int length)
         {
             var server = Http.Serve(200, Encoding.ASCII.GetBytes("ok"));
 
-            CurlHttpResponse response = new CurlHttpService().PostData($"http://127.0.0.1:{server.Port}/form", "a=1&b=2");
+            CurlHttpResponse response = new CurlHttpService().PostData($"http://127.0.0.1:{server.Port}/form", body);
 
             Assert.Equal("ok", response.Result);
             string request = await server.Received;
             Assert.StartsWith("POST /form HTTP/1.1\r\n", request);
-            Assert.Contains("\r\nContent-Length: 7\r\n", request);
-            Assert.EndsWith("\r\n\r\na=1&b=2", request);
+            Assert.Contains($"\r\nContent-Length: {length}\r\n", request);
+            Assert.EndsWith($"\r\n\r\n{body}", request);
         }
 
         [Fact]

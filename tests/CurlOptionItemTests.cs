@@ -34,6 +34,7 @@ namespace SeasideResearch.LibCurlNet.Tests
         [InlineData(CURLoption.CURLOPT_URL, "http://a/", "http://a/")]
         [InlineData(CURLoption.CURLOPT_HTTPHEADER, "a~@~b", "a,b")]
         [InlineData(CURLoption.CURLOPT_PROXYTYPE, "CURLPROXY_SOCKS5", "CURLPROXY_SOCKS5")]
+        [InlineData(CURLoption.CURLOPT_HTTP_VERSION, "CURL_HTTP_VERSION_1_1", "CURL_HTTP_VERSION_1_1")]
         public void StringValue_RoundTrips(CURLoption option, string text, string valueText)
         {
             CurlOptionItemBase item = CurlOptionItemBase.CreateItem(option);
