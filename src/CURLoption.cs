@@ -87,6 +87,7 @@ namespace SeasideResearch.LibCurlNet
         CURLOPT_CAINFO = 10065,
         CURLOPT_TELNETOPTIONS = 10070,
         CURLOPT_RANDOM_FILE = 10076,
+        CURLOPT_EGDSOCKET = 10077,
         CURLOPT_COOKIEJAR = 10082,
         CURLOPT_SSL_CIPHER_LIST = 10083,
         CURLOPT_SSLCERTTYPE = 10086,
@@ -97,6 +98,7 @@ namespace SeasideResearch.LibCurlNet
         CURLOPT_CAPATH = 10097,
         CURLOPT_HTTP200ALIASES = 10104,
         CURLOPT_NETRC_FILE = 10118,
+        CURLOPT_FTP_ACCOUNT = 10134,
         CURLOPT_SSH_KNOWNHOSTS = 10183,
         CURLOPT_WRITEFUNCTION = 20011,
         CURLOPT_DEBUGFUNCTION = 20094,
@@ -105,12 +107,10 @@ namespace SeasideResearch.LibCurlNet
         CURLOPT_MAXFILESIZE_LARGE = 30117,
         CURLOPT_POSTFIELDSIZE_LARGE = 30120,
 
-        // The names below have no number in curl.h, except CURLOPT_FTPACCOUNT, which stands for
-        // its CURLOPT_FTP_ACCOUNT; the others take pointer numbers that libcurl does not use.
-        CURLOPT_FTPACCOUNT = 10134,
+        // The names below have no number in curl.h; they take pointer numbers that libcurl does
+        // not use.
         CURLOPT_BODY = 10900,
         CURLOPT_POSTDATA = 10901,
-        CURLOPT_EDGSOCKET = 10902,
         CURLOPT_SOURCE_URL = 10903,
         CURLOPT_SOURCE_USERPWD = 10904,
         CURLOPT_SOURCE_QUOTE = 10905,

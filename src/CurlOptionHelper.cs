@@ -111,12 +111,12 @@ namespace SeasideResearch.LibCurlNet
 			OptionTypes.Add(CURLoption.CURLOPT_FOLLOWLOCATION , typeof(System.Boolean));
 			OptionTypes.Add(CURLoption.CURLOPT_FORBID_REUSE , typeof(System.Boolean));
 			OptionTypes.Add(CURLoption.CURLOPT_FRESH_CONNECT , typeof(System.Boolean));
-			OptionTypes.Add(CURLoption.CURLOPT_FTPACCOUNT , typeof(string));
+			OptionTypes.Add(CURLoption.CURLOPT_FTP_ACCOUNT , typeof(string));
 			OptionTypes.Add(CURLoption.CURLOPT_FTPAPPEND , typeof(System.Boolean));
 			OptionTypes.Add(CURLoption.CURLOPT_FTPLISTONLY , typeof(System.Boolean));
 			OptionTypes.Add(CURLoption.CURLOPT_FTPPORT , typeof(string));
 			OptionTypes.Add(CURLoption.CURLOPT_DNS_CACHE_TIMEOUT , typeof(Int32));
-			OptionTypes.Add(CURLoption.CURLOPT_EDGSOCKET , typeof(string));
+			OptionTypes.Add(CURLoption.CURLOPT_EGDSOCKET , typeof(string));
 			OptionTypes.Add(CURLoption.CURLOPT_HTTP200ALIASES , typeof(StringList));
 			OptionTypes.Add(CURLoption.CURLOPT_HTTPHEADER , typeof(StringList));
 			OptionTypes.Add(CURLoption.CURLOPT_POSTQUOTE , typeof(StringList));
