@@ -77,6 +77,6 @@ namespace SeasideResearch.LibCurlNet
         /// <summary>
         /// 대리인형식Socks5
         /// </summary>
-        Scoks5 = 2,
+        Socks5 = 2,
     }
 }

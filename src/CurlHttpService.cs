@@ -466,7 +466,7 @@ namespace SeasideResearch.LibCurlNet
                             case CurlHttpProxyType.Http:
                                 easy.SetOpt(CURLoption.CURLOPT_PROXYTYPE, CURLproxyType.CURLPROXY_HTTP);
                                 break;
-                            case CurlHttpProxyType.Scoks5:
+                            case CurlHttpProxyType.Socks5:
                                 easy.SetOpt(CURLoption.CURLOPT_PROXYTYPE, CURLproxyType.CURLPROXY_SOCKS5);
                                 break;
                             default:
@@ -628,7 +628,7 @@ namespace SeasideResearch.LibCurlNet
                             case CurlHttpProxyType.Http:
                                 easy.SetOpt(CURLoption.CURLOPT_PROXYTYPE, CURLproxyType.CURLPROXY_HTTP);
                                 break;
-                            case CurlHttpProxyType.Scoks5:
+                            case CurlHttpProxyType.Socks5:
                                 easy.SetOpt(CURLoption.CURLOPT_PROXYTYPE, CURLproxyType.CURLPROXY_SOCKS5);
                                 break;
                             default:
@@ -743,7 +743,7 @@ namespace SeasideResearch.LibCurlNet
                             case CurlHttpProxyType.Http:
                                 easy.SetOpt(CURLoption.CURLOPT_PROXYTYPE, CURLproxyType.CURLPROXY_HTTP);
                                 break;
-                            case CurlHttpProxyType.Scoks5:
+                            case CurlHttpProxyType.Socks5:
                                 easy.SetOpt(CURLoption.CURLOPT_PROXYTYPE, CURLproxyType.CURLPROXY_SOCKS5);
                                 break;
                             default:

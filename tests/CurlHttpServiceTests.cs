@@ -151,7 +151,7 @@ namespace SeasideResearch.LibCurlNet.Tests
                 stream.Write(Http.Response(200, file));
                 return received.ToArray();
             });
-            var config = new CurlHttpConfig(CurlHttpProxyType.Scoks5, "127.0.0.1", (uint)proxy.Port, "user", new NetworkCredential("", "pw").SecurePassword);
+            var config = new CurlHttpConfig(CurlHttpProxyType.Socks5, "127.0.0.1", (uint)proxy.Port, "user", new NetworkCredential("", "pw").SecurePassword);
 
             CurlHttpBytesResponse response = new CurlHttpService(config).GetFileBytes("http://127.0.0.1:8080/f");
 
