@@ -25,8 +25,7 @@ namespace SeasideResearch.LibCurlNet
         {
             // The code name comes first, so logs show the libcurl error even when Message is the
             // default text.
-            string str = "CURLcode: " + CURLcode.ToString() + "\r\nMessage: " + Message + "\r\n" + base.ToString();
-            return str;
+            return "CURLcode: " + CURLcode.ToString() + "\r\nMessage: " + Message + "\r\n" + base.ToString();
         }
     }
 }

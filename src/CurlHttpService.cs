@@ -54,8 +54,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse GetData(string url)
         {
-            var result = GetData(url, null);
-            return result;
+            return GetData(url, null);
         }
 
         /// <summary>
@@ -66,8 +65,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse GetData(string url, IEnumerable<string> headers)
         {
-            var result = GetData(url, headers, this._defaultTimeout);
-            return result;
+            return GetData(url, headers, this._defaultTimeout);
         }
 
         /// <summary>
@@ -77,8 +75,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse GetData(string url, int timeout)
         {
-            var result = GetData(url, null, timeout);
-            return result;
+            return GetData(url, null, timeout);
         }
 
         /// <summary>
@@ -90,8 +87,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse GetData(string url, IEnumerable<string> headers, int timeout)
         {
-            var result = GetData(url, headers, timeout, false);
-            return result;
+            return GetData(url, headers, timeout, false);
         }
 
         /// <summary>
@@ -101,8 +97,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse GetData(string url, bool enableDebugOutput)
         {
-            var result = GetData(url, null, this._defaultTimeout, enableDebugOutput);
-            return result;
+            return GetData(url, null, this._defaultTimeout, enableDebugOutput);
         }
 
         /// <summary>
@@ -114,8 +109,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse GetData(string url, IEnumerable<string> headers, bool enableDebugOutput)
         {
-            var result = GetData(url, headers, this._defaultTimeout, enableDebugOutput);
-            return result;
+            return GetData(url, headers, this._defaultTimeout, enableDebugOutput);
         }
 
         /// <summary>
@@ -127,8 +121,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse GetData(string url, int timeout, bool enableDebugOutput)
         {
-            var result = this.QueryBase(false, url, null, string.Empty, timeout, enableDebugOutput);
-            return result;
+            return this.QueryBase(false, url, null, string.Empty, timeout, enableDebugOutput);
         }
 
         /// <summary>
@@ -141,8 +134,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse GetData(string url, IEnumerable<string> headers, int timeout, bool enableDebugOutput)
         {
-            var result = this.QueryBase(false, url, headers, string.Empty, timeout, enableDebugOutput);
-            return result;
+            return this.QueryBase(false, url, headers, string.Empty, timeout, enableDebugOutput);
         }
         #endregion
 
@@ -155,8 +147,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse PostData(string url, string postData)
         {
-            var result = this.PostData(url, null, postData, false);
-            return result;
+            return this.PostData(url, null, postData, false);
         }
 
         /// <summary>
@@ -168,8 +159,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse PostData(string url, IEnumerable<string> headers, string postData)
         {
-            var result = this.PostData(url, headers, postData, false);
-            return result;
+            return this.PostData(url, headers, postData, false);
         }
 
         /// <summary>
@@ -180,8 +170,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse PostData(string url, string postData, bool enableDebugOutput)
         {
-            var result = this.PostData(url, null, postData, this._defaultTimeout, enableDebugOutput);
-            return result;
+            return this.PostData(url, null, postData, this._defaultTimeout, enableDebugOutput);
         }
 
         /// <summary>
@@ -194,8 +183,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse PostData(string url, IEnumerable<string> headers, string postData, bool enableDebugOutput)
         {
-            var result = this.PostData(url, headers, postData, this._defaultTimeout, enableDebugOutput);
-            return result;
+            return this.PostData(url, headers, postData, this._defaultTimeout, enableDebugOutput);
         }
 
         /// <summary>
@@ -207,8 +195,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse PostData(string url, string postData, int timeout)
         {
-            var result = this.PostData(url, null, postData, timeout, false);
-            return result;
+            return this.PostData(url, null, postData, timeout, false);
         }
 
         /// <summary>
@@ -221,8 +208,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse PostData(string url, IEnumerable<string> headers, string postData, int timeout)
         {
-            var result = this.PostData(url, headers, postData, timeout, false);
-            return result;
+            return this.PostData(url, headers, postData, timeout, false);
         }
 
         /// <summary>
@@ -234,8 +220,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse PostData(string url, string postData, int timeout, bool enableDebugOutput)
         {
-            var result = this.QueryBase(true, url, null, postData, timeout, enableDebugOutput);
-            return result;
+            return this.QueryBase(true, url, null, postData, timeout, enableDebugOutput);
         }
 
 
@@ -250,8 +235,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse PostData(string url, IEnumerable<string> headers, string postData, int timeout, bool enableDebugOutput)
         {
-            var result = this.QueryBase(true, url, headers, postData, timeout, enableDebugOutput);
-            return result;
+            return this.QueryBase(true, url, headers, postData, timeout, enableDebugOutput);
         }
 
         /// <summary>
@@ -262,8 +246,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse PostJson(string url, string postJson)
         {
-            var result = this.PostJson(url, null, postJson, false);
-            return result;
+            return this.PostJson(url, null, postJson, false);
         }
 
         /// <summary>
@@ -275,8 +258,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse PostJson(string url, IEnumerable<string> headers, string postJson)
         {
-            var result = this.PostJson(url, headers, postJson, false);
-            return result;
+            return this.PostJson(url, headers, postJson, false);
         }
 
         /// <summary>
@@ -288,8 +270,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse PostJson(string url, string postJson, int timeout)
         {
-            var result = this.PostJson(url, null, postJson, timeout, false);
-            return result;
+            return this.PostJson(url, null, postJson, timeout, false);
         }
 
         /// <summary>
@@ -302,8 +283,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse PostJson(string url, IEnumerable<string> headers, string postJson, int timeout)
         {
-            var result = this.PostJson(url, headers, postJson, timeout, false);
-            return result;
+            return this.PostJson(url, headers, postJson, timeout, false);
         }
 
         /// <summary>
@@ -314,8 +294,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse PostJson(string url, string postJson, bool enableDebugOutput)
         {
-            var result = this.PostJson(url, null, postJson, this._defaultTimeout, enableDebugOutput);
-            return result;
+            return this.PostJson(url, null, postJson, this._defaultTimeout, enableDebugOutput);
         }
 
         /// <summary>
@@ -328,8 +307,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse PostJson(string url, IEnumerable<string> headers, string postJson, bool enableDebugOutput)
         {
-            var result = this.PostJson(url, headers, postJson, this._defaultTimeout, enableDebugOutput);
-            return result;
+            return this.PostJson(url, headers, postJson, this._defaultTimeout, enableDebugOutput);
         }
 
         /// <summary>
@@ -342,8 +320,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse PostJson(string url, string postJson, int timeout, bool enableDebugOutput)
         {
-            var result = this.PostJson(url, null, postJson, timeout, enableDebugOutput);
-            return result;
+            return this.PostJson(url, null, postJson, timeout, enableDebugOutput);
         }
 
         /// <summary>
@@ -360,8 +337,7 @@ namespace SeasideResearch.LibCurlNet
             var headerList = headers == null ? new List<string>() : new List<string>(headers);
             headerList.Add("Content-Type:application/json;charset=UTF-8");
 
-            var result = this.QueryBase(true, url, headerList, postJson, timeout, enableDebugOutput);
-            return result;
+            return this.QueryBase(true, url, headerList, postJson, timeout, enableDebugOutput);
         }
         #endregion
 
@@ -506,23 +482,19 @@ namespace SeasideResearch.LibCurlNet
                     // ResponseCode.
                     if (ret != CURLcode.CURLE_OK)
                     {
-                        CURLcodeException ex = new CURLcodeException(ret);
-                        throw ex;
+                        throw new CURLcodeException(ret);
                     }
 
                     int retcode = 0;
                     CURLcode ret_getinfo = easy.GetInfo(CURLINFO.CURLINFO_RESPONSE_CODE, ref retcode);
                     if (ret_getinfo != CURLcode.CURLE_OK)
                     {
-                        CURLcodeException ex = new CURLcodeException(ret_getinfo);
-                        throw ex;
+                        throw new CURLcodeException(ret_getinfo);
                     }
 
                     // The body is whatever arrived, even for a non-2xx status, and is an empty
                     // string when the server sent none.
-                    CurlHttpResponse result = new CurlHttpResponse(retcode, Encoding.UTF8.GetString(resultBuffer.ToArray()));
-
-                    return result;
+                    return new CurlHttpResponse(retcode, Encoding.UTF8.GetString(resultBuffer.ToArray()));
                 }
                 finally
                 {
@@ -543,8 +515,7 @@ namespace SeasideResearch.LibCurlNet
         public CurlHttpResponse GetFileBase64(string fileUrl)
         {
             // File downloads default to 30 seconds rather than the 20 used for GET and POST.
-            var response = this.GetFileBase64(fileUrl, 30);
-            return response;
+            return this.GetFileBase64(fileUrl, 30);
         }
 
         /// <summary>
@@ -555,8 +526,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpResponse GetFileBase64(string fileUrl, int timeout)
         {
-            var response = this.GetFileBase64(fileUrl, timeout, false);
-            return response;
+            return this.GetFileBase64(fileUrl, timeout, false);
         }
 
         /// <summary>
@@ -566,8 +536,7 @@ namespace SeasideResearch.LibCurlNet
         /// <returns></returns>
         public CurlHttpBytesResponse GetFileBytes(string fileUrl)
         {
-            var response = this.GetFileBytes(fileUrl, 30, false);
-            return response;
+            return this.GetFileBytes(fileUrl, 30, false);
         }
 
         /// <summary>
@@ -658,26 +627,19 @@ namespace SeasideResearch.LibCurlNet
                         CURLcode ret = easy.Perform();
                         if (ret != CURLcode.CURLE_OK)
                         {
-                            CURLcodeException ex = new CURLcodeException(ret);
-                            throw ex;
+                            throw new CURLcodeException(ret);
                         }
 
                         int retcode = 0;
                         CURLcode ret_getinfo = easy.GetInfo(CURLINFO.CURLINFO_RESPONSE_CODE, ref retcode);
                         if (ret_getinfo != CURLcode.CURLE_OK)
                         {
-                            CURLcodeException ex = new CURLcodeException(ret_getinfo);
-                            throw ex;
+                            throw new CURLcodeException(ret_getinfo);
                         }
 
-                        var buffer = ms.ToArray();
                         // Base64 grows the payload by about a third: a 3,000-byte file becomes a
                         // 4,000-character string, and an empty body gives an empty string.
-                        var retStr = Convert.ToBase64String(buffer);
-
-                        CurlHttpResponse result = new CurlHttpResponse(retcode, retStr);
-
-                        return result;
+                        return new CurlHttpResponse(retcode, Convert.ToBase64String(ms.ToArray()));
                     }
                 }
                 finally
@@ -771,23 +733,19 @@ namespace SeasideResearch.LibCurlNet
 
                         if (ret != CURLcode.CURLE_OK)
                         {
-                            CURLcodeException ex = new CURLcodeException(ret);
-                            throw ex;
+                            throw new CURLcodeException(ret);
                         }
 
                         int retcode = 0;
                         CURLcode ret_getinfo = easy.GetInfo(CURLINFO.CURLINFO_RESPONSE_CODE, ref retcode);
                         if (ret_getinfo != CURLcode.CURLE_OK)
                         {
-                            CURLcodeException ex = new CURLcodeException(ret_getinfo);
-                            throw ex;
+                            throw new CURLcodeException(ret_getinfo);
                         }
 
                         // ToArray copies the stream contents, so the returned array stays valid
                         // after the MemoryStream is disposed.
-                        CurlHttpBytesResponse result = new CurlHttpBytesResponse(retcode, ms.ToArray());
-
-                        return result;
+                        return new CurlHttpBytesResponse(retcode, ms.ToArray());
                     }
                 }
                 finally
