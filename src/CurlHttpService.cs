@@ -386,9 +386,9 @@ namespace SeasideResearch.LibCurlNet
                     {
                         Slist header_list = new Slist();
 
-                        foreach (string temp in headerList)
+                        foreach (string header in headerList)
                         {
-                            header_list.Append(temp);
+                            header_list.Append(header);
                         }
 
                         easy.SetOpt(CURLoption.CURLOPT_HTTPHEADER, header_list);
@@ -568,9 +568,9 @@ namespace SeasideResearch.LibCurlNet
                     {
                         Slist header_list = new Slist();
 
-                        foreach (string temp in headerList)
+                        foreach (string header in headerList)
                         {
-                            header_list.Append(temp);
+                            header_list.Append(header);
                         }
 
                         easy.SetOpt(CURLoption.CURLOPT_HTTPHEADER, header_list);
@@ -676,9 +676,9 @@ namespace SeasideResearch.LibCurlNet
                     {
                         Slist header_list = new Slist();
 
-                        foreach (string temp in headerList)
+                        foreach (string header in headerList)
                         {
-                            header_list.Append(temp);
+                            header_list.Append(header);
                         }
 
                         easy.SetOpt(CURLoption.CURLOPT_HTTPHEADER, header_list);
