@@ -404,11 +404,9 @@ namespace SeasideResearch.LibCurlNet
                         {
                             // The body is sent as UTF-8, so for example "name=José" arrives as
                             // the 10 bytes of "name=José".
-                            UTF8Encoding encoding = new UTF8Encoding();
-                            string encodePostData = encoding.GetString(encoding.GetBytes(postData));
-                            easy.SetOpt(CURLoption.CURLOPT_POSTFIELDS, encodePostData);
+                            easy.SetOpt(CURLoption.CURLOPT_POSTFIELDS, postData);
                             // The size is the UTF-8 byte count of the body; "a=1&b=2" gives 7.
-                            easy.SetOpt(CURLoption.CURLOPT_POSTFIELDSIZE, string.IsNullOrEmpty(encodePostData) ? 0 : encoding.GetByteCount(encodePostData));
+                            easy.SetOpt(CURLoption.CURLOPT_POSTFIELDSIZE, Encoding.UTF8.GetByteCount(postData));
                         }
 
                         easy.SetOpt(CURLoption.CURLOPT_POST, true);
